@@ -427,13 +427,83 @@ namespace Arc2TatukGIS
             }
         }
 
+        /// <summary>
+        /// Draws a marker symbol through its own drawing into the middle of a new white bitmap. The
+        /// symbol arrives already enlarged by the quality factor, so the side is sSize times the
+        /// quality, doubled to leave room for outlines; sCrop cuts the bitmap to the marker's own
+        /// square, as fill patterns need. Returns null on any error.
+        /// </summary>
+        public static Bitmap getBitmapFromPoint(ISymbol sSymbol, double sSize, bool sCrop)
+        {
+            try
+            {
+                int side = Math.Max(1, (int)Math.Ceiling(sSize * System.Convert.ToInt32(f_glob.mQuality)));
+                IPoint point = new PointClass();
+                point.X = side;
+                point.Y = side;
+                Bitmap b = drawSymbol(sSymbol, point, side * 2, side * 2);
+                if (sCrop) b = CropBitmap(b, side / 2, side / 2, side, side);
+                return b;
+            }
+            catch (Exception err)
+            {
+                insertLogError("f_functions:getBitmapFromPoint " + err.Message);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Draws a line symbol through its own drawing as a horizontal line across the middle of a
+        /// new white bitmap of the given size. Returns null on any error.
+        /// </summary>
+        public static Bitmap getBitmapFromLine2(ISymbol sSymbol, int sWidth, int sHeight)
+        {
+            try
+            {
+                IPoint from = new PointClass();
+                from.X = 0;
+                from.Y = sHeight / 2;
+                IPoint to = new PointClass();
+                to.X = sWidth;
+                to.Y = sHeight / 2;
+                IPolyline line = new PolylineClass();
+                line.FromPoint = from;
+                line.ToPoint = to;
+                return drawSymbol(sSymbol, line, sWidth, sHeight);
+            }
+            catch (Exception err)
+            {
+                insertLogError("f_functions:getBitmapFromLine2 " + err.Message);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The device context is handed to the symbol whole: cut to an int, the pointer would be
+        /// wrong on a 64-bit system.
+        /// </summary>
+        private static Bitmap drawSymbol(ISymbol sSymbol, IGeometry sGeometry, int sWidth, int sHeight)
+        {
+            Bitmap b = new Bitmap(sWidth, sHeight);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.White);
+                IntPtr hdc = g.GetHdc();
+                sSymbol.SetupDC(hdc.ToInt64(), null);
+                sSymbol.Draw(sGeometry);
+                sSymbol.ResetDC();
+                g.ReleaseHdc(hdc);
+            }
+            return b;
+        }
+
         public static void saveBmp(Bitmap b, string sBmpPath)
         {
             try
             {
-                b.Save(sBmpPath, System.Drawing.Imaging.ImageFormat.Bmp);
-                insertLog(f_string_files.get(40) + " BMP : " + sBmpPath);
                 FileInfo fi = new FileInfo(sBmpPath);
+                b.Save(fi.FullName, System.Drawing.Imaging.ImageFormat.Bmp);
+                insertLog(f_string_files.get(40) + " BMP : " + sBmpPath);
                 updateProgress("BMP:" + fi.Name);
             }
             catch (Exception err)
