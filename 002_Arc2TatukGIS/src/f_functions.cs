@@ -876,7 +876,7 @@ namespace Arc2TatukGIS
                     {
                         ICursor cursor; selectionSet.Search(null, false, out cursor);
                         IFeatureCursor featureCursor = (IFeatureCursor)cursor;
-                        poly = Union.Union(f_functions.getGeometryFromFeatureCursor(featureCursor));
+                        poly = ((ITopologicalOperator)poly).Union(f_functions.getGeometryFromFeatureCursor(featureCursor));
                         selectionCount++;
                     }
                 }
