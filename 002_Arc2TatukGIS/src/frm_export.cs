@@ -112,7 +112,6 @@ namespace Arc2TatukGIS
             try
             {            
                 updateFormLanguageText ();
-                fillListBoxLayers ();
 
                 // The second argument is the default used when no registry value exists. By
                 // default all three outputs are on, sub-folders are used, and every layer starts
@@ -127,6 +126,8 @@ namespace Arc2TatukGIS
                 f_glob.mPlaceInOrig = f_functions.registryGet("PlaceInOrig", "0");
                 f_glob.mExportDomains = f_functions.registryGet("ExportDomains", "1");
                 f_glob.mCheckAll = f_functions.registryGet("CheckAll", "1");
+
+                fillListBoxLayers ();
 
                 m_txt_folder_out.Text = f_glob.mFolderOUT;
                 m_chk_CreateTTK.Checked = f_glob.mCreateTTK == "1";
@@ -354,7 +355,7 @@ namespace Arc2TatukGIS
 			try
 			{
                 IGeometry AoGeometry = f_functions.getPolygonFromSelected();
-                if (AoGeometry == null) m_rad1.Select();
+                if (AoGeometry == null) m_rad1.Checked = true;
 				else f_functions.flashPolygon(AoGeometry);
 			}
 			catch

@@ -1,0 +1,255 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Arc2TatukGIS;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using NetTopologySuite.IO;
+using Xunit;
+
+/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+public class RuleTests
+{
+    [Fact]
+    public void Where_clauses_quote_text_and_dates_cut_names_and_treat_Null()
+    {
+        IFieldsEdit fields = new FieldsClass { FieldCount_2 = 3 };
+        fields.set_Field(0, new FieldClass { Name_2 = "NAME", Type_2 = esriFieldType.esriFieldTypeString });
+        fields.set_Field(1, new FieldClass { Name_2 = "BORN", Type_2 = esriFieldType.esriFieldTypeDate });
+        fields.set_Field(2, new FieldClass { Name_2 = "POPULATION_TOTAL", Type_2 = esriFieldType.esriFieldTypeInteger });
+        f_glob.mGeoFeatureLayer = new FeatureLayerClass { FeatureClass = new FeatureClass("t", fields, esriGeometryType.esriGeometryPoint, null) };
+
+        Assert.Equal("NAME = 'O''Neil' and BORN = '2020-01-02' And POPULATION IS NULL",
+            X.Call(X.F, "getWhere", "NAME", "BORN", "POPULATION_TOTAL", "O'Neil", "2020-01-02", "<Null>"));
+        Assert.Equal("POPULATION = 5", X.Call(X.F, "getWhere", "POPULATION_TOTAL", "", "", "5", "", ""));
+        Assert.Equal("NAME IS NULL", X.Call(X.F, "getWhere", "NAME", "", "", "<Null>", "", ""));
+        Assert.Equal("NAME = '' And POPULATION = 0 and BORN = '2020-01-02'",
+            X.Call(X.F, "getWhereNoNull", "NAME", "POPULATION_TOTAL", "BORN", "<Null>", "<Null>", "2020-01-02"));
+    }
+
+    [Fact]
+    public void Max_plus_one_adds_a_unit_of_the_last_decimal()
+    {
+        Assert.Equal(12.35, X.Call(X.F, "getMaxPlus1", 12.34));
+        Assert.Equal(8.0, X.Call(X.F, "getMaxPlus1", 7.0));
+    }
+
+    [Fact]
+    public void Date_time_text_follows_the_option()
+    {
+        Func<string, object> text = option => X.Call(X.F, "convertDateTimeToString", new DateTime(2024, 3, 5, 9, 7, 2), option);
+        Assert.Equal("2024/03/05", text("date"));
+        Assert.Equal("09:07:02", text("time"));
+        Assert.Equal("05/03/2024 09:07:02", text("datetime"));
+        Assert.Equal("20240305_090702", text("filename"));
+        Assert.Equal("", text("other"));
+    }
+
+    [Fact]
+    public void Point_of_a_geometry_by_its_kind()
+    {
+        Func<string, string, int, IPoint> point = (wkt, type, digits) =>
+            (IPoint)X.Call(X.F, "getPointFromGeometry", wkt == null ? null : GeometryBase.From(new WKTReader().Read(wkt)), type, digits);
+        Func<IPoint, (double, double)> xy = p => (p.X, p.Y);
+        const string L = "POLYGON((0 0,10 0,10 1,1 1,1 10,0 10,0 0))", Line = "LINESTRING(0 0,3 4,10 10)";
+        Assert.Equal((2.868, 2.868), xy(point(L, "", 3)));
+        IPoint inside = point(L, "label", -1);
+        Assert.True(new WKTReader().Read(L).Contains(new NetTopologySuite.Geometries.Point(inside.X, inside.Y)));
+        Assert.Equal((5.0, 5.0), xy(point(Line, "", 3)));
+        Assert.Equal((0.0, 0.0), xy(point(Line, "from", 3)));
+        Assert.Equal((10.0, 10.0), xy(point(Line, "To", 3)));
+        Assert.Equal((1.23, 2.0), xy(point("POINT(1.23456 2)", "", 2)));
+        Assert.Equal((1.23456, 2.0), xy(point("POINT(1.23456 2)", "", -1)));
+        Assert.Null(point("POINT EMPTY", "", 2));
+        Assert.Null(point(null, "", 2));
+    }
+
+    [Fact]
+    public void Field_names_the_shapefile_refuses_are_cut_to_ten_and_made_unique()
+    {
+        X.Reset();
+        FeatureLayerClass parcels = X.Layer(X.Dir(), "parcels", X.Square(0, 0));
+        ((IFieldEdit)parcels.FeatureClass.Fields.get_Field(2)).Name_2 = "POPULATION_NAME";
+        ((IFieldEdit)parcels.FeatureClass.Fields.get_Field(3)).Name_2 = "POPULATION_TOTAL";
+        string project = X.Convert(X.Export(X.Host("m", parcels)), X.Dir());
+        IFeatureClass copy = X.Open(project + "/parcels", "parcels");
+        Assert.Equal(new object[] { "A" }, X.Values(copy, "POPULATION"));
+        Assert.Equal(new object[] { 10 }, X.Values(copy, "POPULATI_1"));
+        Application.OpenForms["frm_export"]?.Close();
+    }
+
+    [Theory]
+    [InlineData("1", "Ten")]
+    [InlineData("0", 10)]
+    public void Coded_values_are_copied_as_their_names_when_domains_are_exported(string exportDomains, object copied)
+    {
+        X.Reset("ExportDomains", exportDomains);
+        FeatureLayerClass parcels = X.Layer(X.Dir(), "parcels", X.Square(0, 0));
+        CodedValueDomainClass domain = new CodedValueDomainClass { Name = "d" };
+        domain.AddCode(20, "Twenty");
+        domain.AddCode(10, "Ten");
+        ((IFieldEdit)parcels.FeatureClass.Fields.get_Field(3)).Domain_2 = domain;
+        string project = X.Convert(X.Export(X.Host("m", parcels)), X.Dir());
+        Assert.Equal(new[] { copied }, X.Values(X.Open(project + "/parcels", "parcels"), "POP"));
+        Application.OpenForms["frm_export"]?.Close();
+    }
+
+    static string[] Edit(string method, string ini)
+    {
+        object[] args = { ini };
+        X.Call(X.F, method, args);
+        return ((string)args[0]).Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+    }
+
+    [Fact]
+    public void Labels_take_a_bracketed_field_the_font_and_the_display_setting()
+    {
+        FeatureLayerClass layer = new FeatureLayerClass { DisplayAnnotation = true };
+        layer.AnnotationProperties.QueryItem(0, out IAnnotateLayerProperties p, out _, out _);
+        ILabelEngineLayerProperties label = (ILabelEngineLayerProperties)p;
+        label.Expression = " [NAME] ";
+        label.Symbol.Font = new FontClass { Name = "Tahoma", Size = 9.6m, Bold = true, Italic = true };
+        label.Symbol.Color = new RgbColorClass { Blue = 255 };
+        f_glob.mGeoFeatureLayer = layer;
+        string[] ini = Edit("manipLabelsINI", f_string_files.getPointFile());
+        foreach (string line in new[] { "Label.Field=NAME", "Label.Font.Name=Tahoma", "Label.Font.Size=10", "Label.Font.Style=Normal:BOLD:ITALIC",
+            "Label.Color=0:0:255", "Label.Font.Color=0:0:255", "Label.Visible=YES", "Label.Alignment=FOLLOW", "Label.Position=MIDDLECENTER", "Label.SmartSize=0" })
+            Assert.Contains(line, ini);
+
+        label.Expression = "[NAME] & \" m\"";
+        layer.DisplayAnnotation = false;
+        ini = Edit("manipLabelsINI", f_string_files.getPointFile());
+        Assert.Contains("Label.Field=", ini);
+        Assert.Contains("Label.Visible=NO", ini);
+    }
+
+    [Fact]
+    public void Scale_range_is_written_as_reciprocals_only_when_set()
+    {
+        f_glob.mGeoFeatureLayer = new FeatureLayerClass { MaximumScale = 5000, MinimumScale = 250000 };
+        string[] ini = Edit("manipScaleINI", f_string_files.getLineFile());
+        Assert.Contains("MaxScale=0.0002", ini);
+        Assert.Contains("MinScale=4E-06", ini);
+        f_glob.mGeoFeatureLayer = new FeatureLayerClass();
+        ini = Edit("manipScaleINI", f_string_files.getLineFile());
+        Assert.Contains("MaxScale=1.7E308", ini);
+        Assert.Contains("MinScale=0", ini);
+    }
+
+    [Theory]
+    [InlineData("0", esriUnits.esriDecimalDegrees, "Units=DEGREEDECIMAL", "Path=parcels.shp")]
+    [InlineData("1", esriUnits.esriYards, "Units=YARDSEARS", @"Path={0}\parcels.shp")]
+    public void Project_file_units_and_layer_paths_in_one_folder_or_in_place(string placeInOrig, esriUnits units, string ttkUnits, string path)
+    {
+        X.Reset("SubFolders", "0", "PlaceInOrig", placeInOrig);
+        string dir = X.Dir();
+        FeatureLayerClass parcels = X.Layer(dir, "parcels", X.Square(0, 0));
+        parcels.Visible = false;
+        IApplication app = X.Host("m", parcels);
+        ((IMxDocument)app.Document).FocusMap.MapUnits = units;
+        string project = X.Convert(X.Export(app), X.Dir());
+        string[] ttk = X.Lines(project + "/m.ttkgp");
+        Assert.Contains(ttkUnits, ttk);
+        Assert.Contains(string.Format(path, dir), ttk);
+        Assert.Contains("Active=NO", ttk);
+        Assert.True(File.Exists(project + "/parcels.shp"));
+        Application.OpenForms["frm_export"]?.Close();
+    }
+
+    /// <summary>The style file that the convert writes for the layer.</summary>
+    static string[] Ini(FeatureLayerClass layer)
+    {
+        X.Reset();
+        f_glob.mGeoFeatureLayer = layer;
+        f_glob.mLayerName = layer.Name;
+        f_glob.mFolderCurrent = X.Dir();
+        X.Call(typeof(frm_export), "exportLayer2INI");
+        return X.Lines(f_glob.mFolderCurrent + "/" + layer.Name + ".shp.ini");
+    }
+
+    [Theory]
+    [InlineData("POINT(5 5)")]
+    [InlineData("LINESTRING(0 0,10 10)")]
+    [InlineData("POLYGON((0 0,10 0,10 10,0 10,0 0))")]
+    public void Class_breaks_become_adjacent_inclusive_ranges(string shape)
+    {
+        FeatureLayerClass layer = X.Layer(X.Dir(), "t", shape);
+        ClassBreaksRendererClass breaks = new ClassBreaksRendererClass { Field = "POP", BreakCount = 2, MinimumBreak = 10 };
+        breaks.set_Break(0, 15);
+        breaks.set_Break(1, 25.5);
+        for (int i = 0; i < 2; i++) breaks.set_Symbol(i, X.Symbol(layer.FeatureClass.ShapeType));
+        layer.Renderer = breaks;
+        string[] ini = Ini(layer);
+        Assert.Contains("Query=POP >= 10 and POP <= 15", ini);
+        Assert.Contains("Query=POP >= 16 and POP <= 25.5", ini);
+    }
+
+    [Theory]
+    [InlineData("POINT(5 5)")]
+    [InlineData("LINESTRING(0 0,10 10)")]
+    [InlineData("POLYGON((0 0,10 0,10 10,0 10,0 0))")]
+    public void Unique_values_over_two_fields_get_a_section_each(string shape)
+    {
+        FeatureLayerClass layer = X.Layer(X.Dir(), "t", shape, shape);
+        UniqueValueRendererClass unique = new UniqueValueRendererClass { FieldCount = 2 };
+        unique.set_Field(0, "NAME");
+        unique.set_Field(1, "POP");
+        unique.AddValue("A, 10", "", X.Symbol(layer.FeatureClass.ShapeType));
+        unique.AddValue("B, 20", "", X.Symbol(layer.FeatureClass.ShapeType));
+        layer.Renderer = unique;
+        string[] ini = Ini(layer);
+        Assert.Contains("Query=NAME = 'A' and POP = 10", ini);
+        Assert.Contains("Query=NAME = 'B' and POP = 20", ini);
+        Assert.Contains("[TatukGIS Layer 1]", ini);
+    }
+
+    [Fact]
+    public void Save_settings_refuses_an_empty_or_missing_folder()
+    {
+        X.Reset("FolderOUT", "/kept");
+        frm_export form = X.Export(X.Host("m"));
+        TextBox folder = X.Get<TextBox>(form, "m_txt_folder_out");
+        Action save = () => X.Call(form, "m_btn_save_properties_Click", form, EventArgs.Empty);
+        folder.Text = " ";
+        Assert.Equal("Choose an output folder", X.Modal(save));
+        folder.Text = X.Dir() + "/none";
+        Assert.Equal("The output folder does not exist", X.Modal(save));
+        Assert.Equal("/kept", X.Settings.GetValue("FolderOUT"));
+        form.Close();
+    }
+
+    [Fact]
+    public void Advanced_settings_blank_code_page_falls_back_to_1255()
+    {
+        X.Reset();
+        frm_export form = X.Export(X.Host("m"));
+        X.Modal(() => X.Call(form, "m_btn_advanced_settings_Click", form, EventArgs.Empty), d =>
+        {
+            X.Get<TextBox>(d, "m_txt_codepage").Text = " ";
+            d.Close();
+        });
+        Assert.Equal("1255", f_glob.mCodePage);
+        form.Close();
+    }
+
+    [Fact]
+    public void Clip_by_selected_polygon_without_a_selection_is_refused_and_falls_back()
+    {
+        X.Reset();
+        frm_export form = X.Export(X.Host("m", X.Layer(X.Dir(), "parcels", X.Square(0, 0))));
+        RadioButton byPolygon = X.Get<RadioButton>(form, "m_rad2");
+        byPolygon.Checked = true;
+        string outDir = X.Dir();
+        X.Convert(form, outDir, box: "No polygon is selected");
+        Assert.Empty(Directory.GetFileSystemEntries(outDir));
+
+        X.Call(form, "m_rad2_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        Assert.True(X.Get<RadioButton>(form, "m_rad1").Checked);
+        form.Close();
+    }
+}
