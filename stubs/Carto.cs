@@ -164,7 +164,6 @@ namespace ESRI.ArcGIS.Carto
         void AddValue(string value, string heading, ISymbol symbol);
         ISymbol get_Symbol(string value);
         string get_Label(string value);
-        void set_Label(string value, string label);
     }
 
     public class UniqueValueRendererClass : IUniqueValueRenderer, IRotationRenderer
@@ -172,7 +171,6 @@ namespace ESRI.ArcGIS.Carto
         private readonly string[] fields = new string[3];
         private readonly List<string> values = new List<string>();
         private readonly Dictionary<string, ISymbol> symbols = new Dictionary<string, ISymbol>();
-        private readonly Dictionary<string, string> labels = new Dictionary<string, string>();
 
         public int FieldCount { get; set; }
         public string get_Field(int index) { return fields[index]; }
@@ -187,12 +185,11 @@ namespace ESRI.ArcGIS.Carto
         {
             values.Add(value);
             symbols[value] = symbol;
-            labels[value] = value;
         }
 
         public ISymbol get_Symbol(string value) { return symbols.TryGetValue(value, out ISymbol s) ? s : null; }
-        public string get_Label(string value) { return labels.TryGetValue(value, out string l) ? l : ""; }
-        public void set_Label(string value, string label) { labels[value] = label; }
+        /// <summary>A value's label is the value itself.</summary>
+        public string get_Label(string value) { return values.Contains(value) ? value : ""; }
     }
 
     public interface IClassBreaksRenderer : IFeatureRenderer

@@ -29,7 +29,6 @@ namespace ESRI.ArcGIS.ArcMapUI
 
     public interface IMaps
     {
-        int Count { get; }
         IMap get_Item(int index);
         void Add(IMap map);
     }
@@ -50,7 +49,6 @@ namespace ESRI.ArcGIS.ArcMapUI
         public IMaps Maps { get { return this; } }
         public IActiveView ActiveView { get { return (IActiveView)FocusMap; } }
 
-        public int Count { get { return maps.Count; } }
         public IMap get_Item(int index) { return maps[index]; }
         public void Add(IMap map) { maps.Add(map); if (FocusMap == null) FocusMap = map; }
     }

@@ -4,13 +4,12 @@ using NG = NetTopologySuite.Geometries;
 
 namespace ESRI.ArcGIS.Geometry
 {
-    public enum esriGeometryType { esriGeometryNull = 0, esriGeometryPoint = 1, esriGeometryMultipoint = 2, esriGeometryPolyline = 3, esriGeometryPolygon = 4, esriGeometryEnvelope = 5, esriGeometryAny = 7 }
+    public enum esriGeometryType { esriGeometryPoint = 1, esriGeometryMultipoint = 2, esriGeometryPolyline = 3, esriGeometryPolygon = 4, esriGeometryAny = 7 }
 
     public enum esriUnits { esriUnknownUnits, esriInches, esriPoints, esriFeet, esriYards, esriMiles, esriNauticalMiles, esriMillimeters, esriCentimeters, esriMeters, esriKilometers, esriDecimalDegrees, esriDecimeters, esriUnitsLast }
 
     public interface IGeometry
     {
-        esriGeometryType GeometryType { get; }
         bool IsEmpty { get; }
         IEnvelope Envelope { get; }
     }
@@ -61,7 +60,6 @@ namespace ESRI.ArcGIS.Geometry
         internal static readonly NG.GeometryFactory Factory = new NG.GeometryFactory();
 
         public abstract NG.Geometry Nts { get; }
-        public abstract esriGeometryType GeometryType { get; }
         public bool IsEmpty { get { return Nts.IsEmpty; } }
 
         public IEnvelope Envelope
@@ -94,7 +92,6 @@ namespace ESRI.ArcGIS.Geometry
         private double x, y;
         public double X { get { return x; } set { x = value; empty = false; } }
         public double Y { get { return y; } set { y = value; empty = false; } }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPoint; } }
         public override NG.Geometry Nts { get { return empty ? (NG.Geometry)Factory.CreatePoint() : Factory.CreatePoint(new NG.Coordinate(x, y)); } }
     }
 
@@ -103,7 +100,6 @@ namespace ESRI.ArcGIS.Geometry
         private readonly NG.Geometry g;
         public MultipointClass(NG.Geometry geometry) { g = geometry; }
         public override NG.Geometry Nts { get { return g; } }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryMultipoint; } }
     }
 
     public class PolylineClass : GeometryBase, IPolyline
@@ -112,7 +108,6 @@ namespace ESRI.ArcGIS.Geometry
         public PolylineClass() : this(Factory.CreateLineString()) { }
         public PolylineClass(NG.Geometry geometry) { g = geometry; }
         public override NG.Geometry Nts { get { return g; } }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolyline; } }
 
         /// <summary>Setting an end makes the polyline the one segment between its ends.</summary>
         public IPoint FromPoint { get { return Vertex(0); } set { g = Segment(value, g.IsEmpty ? value : ToPoint); } }
@@ -136,7 +131,6 @@ namespace ESRI.ArcGIS.Geometry
         public PolygonClass() : this(Factory.CreatePolygon()) { }
         public PolygonClass(NG.Geometry geometry) { g = geometry; }
         public override NG.Geometry Nts { get { return g; } }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolygon; } }
         public IPoint Centroid { get { return (IPoint)From(g.Centroid); } }
         public IPoint LabelPoint { get { return (IPoint)From(g.InteriorPoint); } }
     }
@@ -147,7 +141,6 @@ namespace ESRI.ArcGIS.Geometry
         public double YMin { get; set; }
         public double XMax { get; set; }
         public double YMax { get; set; }
-        public override esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryEnvelope; } }
         public override NG.Geometry Nts { get { return Factory.ToGeometry(new NG.Envelope(XMin, XMax, YMin, YMax)); } }
 
         public void Union(IEnvelope inEnvelope)
