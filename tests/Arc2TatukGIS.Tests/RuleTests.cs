@@ -238,6 +238,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void Selected_polygons_of_every_layer_are_unioned()
+    {
+        X.Reset();
+        string dir = X.Dir();
+        FeatureLayerClass a = X.Layer(dir, "a", X.Square(0, 0)), b = X.Layer(dir, "b", X.Square(20, 0));
+        foreach (FeatureLayerClass layer in new[] { a, b })
+            layer.SelectFeatures(new QueryFilterClass { WhereClause = "NAME = 'A'" }, esriSelectionResultEnum.esriSelectionResultNew, false);
+        f_glob.mMap = ((IMxDocument)X.Host("m", a, b).Document).FocusMap;
+        IArea union = (IArea)X.Call(X.F, "getPolygonFromSelected");
+        Assert.Equal(15, Math.Round(union.Centroid.X, 6));
+    }
+
+    [Fact]
     public void Clip_by_selected_polygon_without_a_selection_is_refused_and_falls_back()
     {
         X.Reset();
