@@ -54,7 +54,6 @@ namespace ESRI.ArcGIS.DataSourcesFile
                     }
                     featureClass.Add(feature);
                 }
-                featureClass.Saver = Save;
                 return featureClass;
             }
         }
@@ -68,12 +67,11 @@ namespace ESRI.ArcGIS.DataSourcesFile
             // The geometry type is the shape field's, as a shapefile read here set it.
             FieldClass shapeField = (FieldClass)fields.get_Field(fields.FindField(shapeFieldName));
             FeatureClass featureClass = new FeatureClass(name, fields, shapeField.GeometryType, this);
-            featureClass.Saver = Save;
             Save(featureClass);
             return featureClass;
         }
 
-        private void Save(FeatureClass featureClass)
+        internal void Save(FeatureClass featureClass)
         {
             IField[] attributes = Enumerable.Range(0, featureClass.Fields.FieldCount).Select(i => featureClass.Fields.get_Field(i))
                 .Where(f => f.Type != esriFieldType.esriFieldTypeOID && f.Type != esriFieldType.esriFieldTypeGeometry).ToArray();

@@ -233,13 +233,12 @@ namespace ESRI.ArcGIS.Geodatabase
     }
 
     /// <summary>
-    /// A feature class held in memory. One that a shapefile workspace opened or created is saved
-    /// back to its shapefile by Save (an insert cursor's Flush).
+    /// A feature class held in memory. One of a shapefile workspace is saved back to its shapefile
+    /// by Save (an insert cursor's Flush).
     /// </summary>
     public class FeatureClass : IFeatureClass, IDataset, IGeoDataset
     {
         internal readonly List<Feature> Features = new List<Feature>();
-        internal Action<FeatureClass> Saver;
 
         public FeatureClass(string name, IFields fields, esriGeometryType shapeType, IWorkspace workspace)
         {
@@ -277,7 +276,11 @@ namespace ESRI.ArcGIS.Geodatabase
             Features.Add(feature);
         }
 
-        internal void Save() { if (Saver != null) Saver(this); }
+        internal void Save()
+        {
+            DataSourcesFile.ShapefileWorkspace shapefiles = Workspace as DataSourcesFile.ShapefileWorkspace;
+            if (shapefiles != null) shapefiles.Save(this);
+        }
 
         /// <summary>The features that pass the filter's where clause and, for a spatial filter, intersect its geometry.</summary>
         internal List<Feature> Select(IQueryFilter filter)
