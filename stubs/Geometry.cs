@@ -22,6 +22,11 @@ namespace ESRI.ArcGIS.Geometry
 
     public interface IMultipoint : IGeometry { }
 
+    public interface IPointCollection
+    {
+        IPoint get_Point(int i);
+    }
+
     public interface IPolyline : IGeometry
     {
         IPoint FromPoint { get; set; }
@@ -95,11 +100,12 @@ namespace ESRI.ArcGIS.Geometry
         public override NG.Geometry Nts { get { return empty ? (NG.Geometry)Factory.CreatePoint() : Factory.CreatePoint(new NG.Coordinate(x, y)); } }
     }
 
-    public class MultipointClass : GeometryBase, IMultipoint
+    public class MultipointClass : GeometryBase, IMultipoint, IPointCollection
     {
         private readonly NG.Geometry g;
         public MultipointClass(NG.Geometry geometry) { g = geometry; }
         public override NG.Geometry Nts { get { return g; } }
+        public IPoint get_Point(int i) { return (IPoint)From(g.GetGeometryN(i)); }
     }
 
     public class PolylineClass : GeometryBase, IPolyline

@@ -21,11 +21,12 @@ namespace Arc2TatukGIS
 
         public static void manipINI()
         {
+            StreamWriter iniA2 = null;
             try
             {
                 string sIni = f_string_files.getLineFile();
                 string sFullPath = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter iniA2 = new StreamWriter(sFullPath, false, Encoding.Default);
+                iniA2 = new StreamWriter(sFullPath, false, Encoding.Default);
                 string sNew = sIni;
 
                 //Query
@@ -35,8 +36,8 @@ namespace Arc2TatukGIS
 
                 //IFeatureRenderer Common
                 IFeatureRenderer pFeatureRenderer = f_glob.mGeoFeatureLayer.Renderer;
-                // Throws for any other renderer type; the catch below only logs, leaving a partly
-                // written file open.
+                // Throws for any other renderer type; the catch below closes the partly written
+                // file and logs.
                 IClassBreaksRenderer fQu = (IClassBreaksRenderer)pFeatureRenderer;
                 string sField = fQu.Field;
 
@@ -79,6 +80,7 @@ namespace Arc2TatukGIS
             }
             catch (System.Exception ex)
             {
+                if (iniA2 != null) iniA2.Close();
                 f_functions.insertLogError("f_layer_point_unique:exportLayer2UniquePoint " + f_glob.mLayerName + " " + ex.Message);
 
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.esriSystem;
@@ -336,8 +337,9 @@ namespace Arc2TatukGIS
                     sFeature.set_Value(fieldIndex, sNewValue);
                 }
             }
-            catch
+            catch (Exception err)
             {
+                insertLogError("f_functions:setValueToFeature " + sFieldName + " " + err.Message);
             }
         }
 
@@ -388,8 +390,8 @@ namespace Arc2TatukGIS
             {
                 // Creates the settings key if it is absent, so registrySet has a key to open. A
                 // missing value throws on ToString, which stores the default and returns it.
-                RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Elrarex\Arc2TatukGIS");
-                return Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Elrarex\Arc2TatukGIS").GetValue(sName).ToString();
+                using (RegistryKey regKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Elrarex\Arc2TatukGIS"))
+                    return regKey.GetValue(sName).ToString();
             }
             catch
             {
@@ -403,8 +405,8 @@ namespace Arc2TatukGIS
             try
             {
                 // Writes nothing when the key does not exist yet, because the error is swallowed.
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Elrarex\Arc2TatukGIS", true);
-                regKey.SetValue(sName, sValue);
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Elrarex\Arc2TatukGIS", true))
+                    regKey.SetValue(sName, sValue);
             }
             catch
             {
@@ -784,7 +786,7 @@ namespace Arc2TatukGIS
                 if (sGeometry is IPolygon) point = getPointFromPolygon((IPolygon)sGeometry, sType);
                 if (sGeometry is IPolyline) point = getPointFromPolyline((IPolyline)sGeometry, sType);
                 if (sGeometry is IPoint) point = (IPoint)sGeometry;
-                if (sGeometry is IMultipoint) point = (IPoint)sGeometry;
+                if (sGeometry is IMultipoint) point = ((IPointCollection)sGeometry).get_Point(0);
 
                 if (point.IsEmpty) return null;
                 // A negative sDigits leaves the coordinates unrounded.
@@ -1025,8 +1027,8 @@ namespace Arc2TatukGIS
                 // The layer's scale is a denominator (1:5000 is stored as 5000), so the written
                 // value is its reciprocal, 1 / 5000 = 0.0002. Zero means no limit, and then the
                 // template default is left in place.
-                if (dMax != 0) sIni = sIni.Replace("MaxScale=1.7E308", "MaxScale=" + (1 / dMax).ToString());
-                if (dMin != 0) sIni = sIni.Replace("MinScale=0", "MinScale=" + (1 / dMin).ToString());
+                if (dMax != 0) sIni = sIni.Replace("MaxScale=1.7E308", "MaxScale=" + (1 / dMax).ToString(CultureInfo.InvariantCulture));
+                if (dMin != 0) sIni = sIni.Replace("MinScale=0", "MinScale=" + (1 / dMin).ToString(CultureInfo.InvariantCulture));
             }
             catch
             {

@@ -18,11 +18,12 @@ namespace Arc2TatukGIS
         public static void manipINI()
         {
 
+            StreamWriter SWriter = null;
             try
             {
                 string iniMaster = f_string_files.getPointFile();
                 string iniPath = f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter SWriter = new StreamWriter(iniPath, false, System.Text.Encoding.Default);
+                SWriter = new StreamWriter(iniPath, false, System.Text.Encoding.Default);
 
                 mIniOrder = 0;
                 string rotationField = "";
@@ -90,7 +91,7 @@ namespace Arc2TatukGIS
                     // because mIniOrder is incremented after use.
                     if(mIniOrder > 0) iniText = iniText.Replace("[TatukGIS Layer]", "[TatukGIS Layer " + mIniOrder.ToString() + "]");
 
-                    iniText = iniText.Replace("Legend=Other", "Legend=" + breakQuery);
+                    iniText = iniText.Replace("Legend=Other", "Legend=" + breakLabel);
 
                     FileInfo mFI = new FileInfo(bitmpPath); 
                     // Only the file name is written, so the bitmap must stay beside the INI file.
@@ -118,6 +119,7 @@ namespace Arc2TatukGIS
             }
             catch (Exception ex)
             {
+                if (SWriter != null) SWriter.Close();
                 f_functions.insertLogError("f_layer_point_quantity:manipINI " + f_glob.mLayerName + " " + ex.Message);
             }
         }

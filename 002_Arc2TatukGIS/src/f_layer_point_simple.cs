@@ -17,11 +17,12 @@ namespace Arc2TatukGIS
     {
         public static void manipINI()
         {
+            StreamWriter sw = null;
             try
             {
                 string lInside = f_string_files.getPointFile();
                 string fileIni = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter sw = new StreamWriter(fileIni, false, Encoding.Default);
+                sw = new StreamWriter(fileIni, false, Encoding.Default);
 
                 ISimpleRenderer lSimpleRenderer = (ISimpleRenderer)f_glob.mGeoFeatureLayer.Renderer;
 
@@ -54,6 +55,7 @@ namespace Arc2TatukGIS
             }
             catch (Exception ex)
             {
+                if (sw != null) sw.Close();
                 f_functions.insertLogError("f_layer_point_simple:manipINI " + f_glob.mLayerName + " " + ex.Message);
             }
         }

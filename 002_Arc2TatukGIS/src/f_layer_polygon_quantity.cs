@@ -15,12 +15,13 @@ namespace Arc2TatukGIS
 
         public static void manipINI()
         {
+            StreamWriter sw = null;
             try
             {
                 string lPattern = f_string_files.getPolygonFile();
                 string fileIni = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
 
-                StreamWriter sw = new StreamWriter(fileIni, false, Encoding.Default);
+                sw = new StreamWriter(fileIni, false, Encoding.Default);
 
                 // The first section uses the query 1=0, which matches no features, so it acts as
                 // an unnumbered base entry. Class sections are numbered from 1.
@@ -69,6 +70,7 @@ namespace Arc2TatukGIS
             }
             catch (Exception ex)
             {
+                if (sw != null) sw.Close();
                 f_functions.insertLogError("f_layer_point_unique:exportLayer2UniquePoint " + f_glob.mLayerName + " " + ex.Message);
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -113,8 +114,8 @@ namespace Arc2TatukGIS
                     sINI = sINI.Replace("Area.Symbol=", "Area.Symbol=" + createAndGetFillBmp(pMarkerSymbol));
                     // Unit scaling for the target: marker fill XSeparation times 4 and marker size
                     // times 20; e.g. separation 5 gives gap 20, size 8 gives 160.
-                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (pFillProperties.XSeparation * 4).ToString());
-                    sINI = sINI.Replace("Area.SymbolSize=120", "Area.SymbolSize=" + (pMarkerSymbol.Size * 20).ToString());
+                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (pFillProperties.XSeparation * 4).ToString(CultureInfo.InvariantCulture));
+                    sINI = sINI.Replace("Area.SymbolSize=120", "Area.SymbolSize=" + (pMarkerSymbol.Size * 20).ToString(CultureInfo.InvariantCulture));
                 }
 
                 // These branches are not exclusive; a symbol matching several interfaces has each
@@ -134,10 +135,10 @@ namespace Arc2TatukGIS
                     sINI = sINI.Replace("Area.Symbol=", "Area.Symbol=" + createAndGetFillBmp(pSymbol));
                     // Line fill separation times 2 and line width times 400; e.g. separation 6
                     // gives gap 12, width 1 gives size 400.
-                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (dblSeperation * 2).ToString());
-                    sINI = sINI.Replace("Area.SymbolSize=120", "Area.SymbolSize=" + (pSymbol.Width * 400).ToString());
-                    // Converts degrees to radians with pi as 3.1415; e.g. 90 becomes 141.3675.
-                    sINI = sINI.Replace("Area.SymbolRotate=0", "Area.SymbolRotate=" + (dblAngle * 3.1415 / 180).ToString());
+                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (dblSeperation * 2).ToString(CultureInfo.InvariantCulture));
+                    sINI = sINI.Replace("Area.SymbolSize=120", "Area.SymbolSize=" + (pSymbol.Width * 400).ToString(CultureInfo.InvariantCulture));
+                    // Converts degrees to radians; e.g. 90 becomes 1.5707963267949.
+                    sINI = sINI.Replace("Area.SymbolRotate=0", "Area.SymbolRotate=" + (dblAngle * Math.PI / 180).ToString(CultureInfo.InvariantCulture));
                 }
 
             }

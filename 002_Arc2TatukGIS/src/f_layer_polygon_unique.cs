@@ -22,12 +22,13 @@ namespace Arc2TatukGIS
 
         public static void manipINI()
         {
+            StreamWriter SWriter = null;
             try
             {
                 string iniMaster = f_string_files.getPolygonFile();
 
                 string iniPath = f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter SWriter = new StreamWriter(iniPath, false, System.Text.Encoding.Default);
+                SWriter = new StreamWriter(iniPath, false, System.Text.Encoding.Default);
 
                 //add query for the list of existing values
                 string iniMaster2 = iniMaster; 
@@ -51,7 +52,7 @@ namespace Arc2TatukGIS
 
                 // The delimiter is set so the code can recognise the field separator in
                 // multi-field values; the split below expects ", " joined values.
-                uniqueValueRenderer.FieldDelimiter = ":";
+                uniqueValueRenderer.FieldDelimiter = ", ";
 
                 int unFieldCount = uniqueValueRenderer.FieldCount;
                 if (unFieldCount > 0) unField0 = uniqueValueRenderer.get_Field(0);
@@ -102,6 +103,7 @@ namespace Arc2TatukGIS
             }
             catch (Exception ex)
             {
+                if (SWriter != null) SWriter.Close();
                 f_functions.insertLogError("f_layer_polygon_unique:manipINI " + ex.Message);
             }
         }

@@ -15,11 +15,12 @@ namespace Arc2TatukGIS
     {
         public static void manipINI()
         {
+            StreamWriter iniA1 = null;
             try
             {
                 string sIni = f_string_files.getLineFile();
                 string sFullPath = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter iniA1 = new StreamWriter(sFullPath, false, Encoding.Default);
+                iniA1 = new StreamWriter(sFullPath, false, Encoding.Default);
                 string sNew = sIni;
 
                 sNew = sNew.Replace("Line.ShowLegend=NO", "Line.ShowLegend=YES");
@@ -34,7 +35,7 @@ namespace Arc2TatukGIS
                 iniA1.Close();
                 f_functions.insertLog(f_string_files.get(21) + " INI " + f_string_files.get(21) + " " + f_glob.mLayerName);
             }
-            catch (System.Exception ex) { f_functions.insertLogError("f_layer_polyline_simple:manipINI " + ex.Message); }
+            catch (System.Exception ex) { if (iniA1 != null) iniA1.Close(); f_functions.insertLogError("f_layer_polyline_simple:manipINI " + ex.Message); }
         }
 
         /// <summary>

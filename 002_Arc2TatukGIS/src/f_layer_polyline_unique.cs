@@ -17,11 +17,12 @@ namespace Arc2TatukGIS
 
         public static void manipINI()
         {
+            StreamWriter SWriter = null;
             try
             {
                 string iniMaster = f_string_files.getLineFile();
                 string iniPath = f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter SWriter = new StreamWriter(iniPath, false, Encoding.Default);
+                SWriter = new StreamWriter(iniPath, false, Encoding.Default);
 
                 // The base section with an always-true query comes first.
                 SWriter.Write(iniMaster.Replace("Query=", "Query=1=1"));
@@ -63,6 +64,7 @@ namespace Arc2TatukGIS
             }
             catch (Exception ex)
             {
+                if (SWriter != null) SWriter.Close();
                 f_functions.insertLogError("f_layer_polyline_unique:manipINI " + f_glob.mLayerName + " " + ex.Message);
             }
         }

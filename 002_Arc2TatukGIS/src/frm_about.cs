@@ -17,8 +17,8 @@ namespace Arc2TatukGIS
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 string dsver = assembly.FullName;
                 string[] strarr = dsver.Split(',');
-                string strv = strarr[1];
-                string s_ver = strv.Substring(9, 1) + "." + strv.Substring(11, 1) + strv.Substring(13, 1);
+                string[] strv = strarr[1].Substring(strarr[1].IndexOf('=') + 1).Split('.');
+                string s_ver = strv[0] + "." + strv[1] + strv[2];
                 m_lbl_version.Text = "Version 10 (build" + s_ver + " )";
             }
             catch { }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -395,6 +396,7 @@ namespace Arc2TatukGIS
                 if (m_rad2.Checked && f_glob.mTichum == null)
                 {
                     MsgBox.ShowOkError(f_string_files.get(50));
+                    m_btn_convert.Enabled = true;
                     return;
                 }
 
@@ -414,7 +416,9 @@ namespace Arc2TatukGIS
                 // .bmp and .shp.ini files that step produced.
                 if (!createProjectFolder())
                 {
+                    Cursor.Current = Cursors.Default;
                     MsgBox.ShowOkError(f_string_files.get(25));
+                    m_btn_convert.Enabled = true;
                     return;
                 }
 
@@ -489,12 +493,12 @@ namespace Arc2TatukGIS
                 string data = f_string_files.getTTKGPFile();
 
                 IEnvelope pEnvelope = f_glob.mDoc.ActiveView.Extent;
-                // The numbers use the current culture's ToString, so the decimal separator follows
-                // the machine's regional settings.
-                data = data.Replace("VisibleExtent.XMax=200","VisibleExtent.XMax=" + pEnvelope.XMax.ToString());
-                data = data.Replace("VisibleExtent.XMin=100","VisibleExtent.XMin=" + pEnvelope.XMin.ToString());
-                data = data.Replace("VisibleExtent.YMax=200","VisibleExtent.YMax=" + pEnvelope.YMax.ToString());
-                data = data.Replace("VisibleExtent.YMin=100","VisibleExtent.YMin=" + pEnvelope.YMin.ToString());
+                // The numbers are written with a decimal point whatever the machine's regional
+                // settings.
+                data = data.Replace("VisibleExtent.XMax=200","VisibleExtent.XMax=" + pEnvelope.XMax.ToString(CultureInfo.InvariantCulture));
+                data = data.Replace("VisibleExtent.XMin=100","VisibleExtent.XMin=" + pEnvelope.XMin.ToString(CultureInfo.InvariantCulture));
+                data = data.Replace("VisibleExtent.YMax=200","VisibleExtent.YMax=" + pEnvelope.YMax.ToString(CultureInfo.InvariantCulture));
+                data = data.Replace("VisibleExtent.YMin=100","VisibleExtent.YMin=" + pEnvelope.YMin.ToString(CultureInfo.InvariantCulture));
 
                 // Units come from the first map in the document, while the extent above comes from
                 // the active view.
@@ -780,7 +784,7 @@ namespace Arc2TatukGIS
 
                 // The first attempt keeps the source field names. If the shapefile workspace
                 // rejects them, the names are shortened and made unique, then creation is tried
-                // once more. If that also fails, the layer is skipped without a log entry.
+                // once more. If that also fails, the layer is skipped and the error logged.
                 try
                 {
                     featureClass = featureWorkspace.CreateFeatureClass(f_glob.mLayerName, pFields, null, null, esriFeatureType.esriFTSimple, f_glob.mGeoFeatureLayer.FeatureClass.ShapeFieldName, "");
@@ -793,8 +797,9 @@ namespace Arc2TatukGIS
                     {
                         featureClass = featureWorkspace.CreateFeatureClass(f_glob.mLayerName, new_fields, null, null, esriFeatureType.esriFTSimple, f_glob.mGeoFeatureLayer.FeatureClass.ShapeFieldName, "");
                     }
-                    catch
+                    catch (Exception exc)
                     {
+                        f_functions.insertLogError("frm_export:exportLayer2SHP " + f_glob.mLayerName + " " + exc.Message);
                         return;
                     }
                 }
@@ -1028,13 +1033,12 @@ namespace Arc2TatukGIS
                                 f_functions.insertLog("Copy " + fi.FullName + " To " + dir_orig + "\\" + fi.Name);
                             }
 
-                            Files = di.GetFiles("*.shp.ini");
+                            // Only the layer's own style file is copied, as the folder holds
+                            // every layer's in single-folder mode.
+                            Files = di.GetFiles(layer_vector.Name + ".shp.ini");
                             for (int j = 0; j < Files.Length; j++)
                             {
                                 fi = (FileInfo)Files[j];
-                                // Every *.shp.ini found is copied to the same target name. If the
-                                // folder holds several, for example in single-folder mode, the
-                                // last one copied remains.
                                 fi.CopyTo(dir_orig + "\\" + dataset.Name + ".shp.ini", true);
                                 f_functions.insertLog("Copy " + fi.FullName + " To " + dir_orig + "\\" + dataset.Name + ".shp.ini");
                             }

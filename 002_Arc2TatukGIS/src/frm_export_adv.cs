@@ -46,13 +46,13 @@ namespace Arc2TatukGIS
 			    m_chk_export_domains.Text = f_string_files.get(55); // יצא דומיינים כמחרוזות
 			    m_chk_check_all.Text = f_string_files.get(56); // הדלק את כל השכבות
 
-                // A non-numeric quality, or one outside 1–10, throws here. The catch then leaves
-                // the remaining controls unfilled.
-                m_num_quality.Value      = Convert.ToDecimal(f_glob.mQuality);
 				m_txt_codepage.Text      = f_glob.mCodePage;
                 m_chk_place_in_orig.Checked = (f_glob.mPlaceInOrig == "1");
 			    m_chk_export_domains.Checked = (f_glob.mExportDomains == "1");
 			    m_chk_check_all.Checked = (f_glob.mCheckAll == "1");
+                // A non-numeric quality, or one outside 1–10, throws here, last, so only the
+                // quality keeps its default.
+                m_num_quality.Value      = Convert.ToDecimal(f_glob.mQuality);
             }
 			catch
 			{

@@ -42,6 +42,7 @@ namespace Arc2TatukGIS
         public override void OnCreate(object hook)
         {
             ArcMap.Application = (IApplication)hook;
+            f_glob.mApp = ArcMap.Application;
         }
     }
 }

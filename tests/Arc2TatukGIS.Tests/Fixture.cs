@@ -75,6 +75,7 @@ static class X
         f_glob.mExportDomains = "1";
         f_glob.mCheckAll = "1";
         f_glob.mLblProgress = new Label();
+        f_glob.mApp = null;
     }
 
     public static string Dir()

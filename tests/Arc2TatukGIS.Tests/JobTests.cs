@@ -300,13 +300,16 @@ public class JobTests
         form.Close();
     }
 
-    [Fact]
-    public void J14_Place_in_original_copies_style_and_pictures_beside_the_source()
+    [Theory]
+    [InlineData("1", "{0}/{0}")]
+    [InlineData("0", "{0}")]
+    public void J14_Place_in_original_copies_style_and_pictures_beside_the_source(string subFolders, string file)
     {
-        X.Reset("PlaceInOrig", "1");
+        X.Reset("PlaceInOrig", "1", "SubFolders", subFolders);
         string dir = X.Dir();
-        string project = X.Convert(X.Export(X.Host("m", X.Layer(dir, "wells", "POINT(5 5)"))), X.Dir());
-        Assert.Equal(File.ReadAllText(project + "/wells/wells.shp.ini"), File.ReadAllText(dir + "/wells.shp.ini"));
+        string project = X.Convert(X.Export(X.Host("m", X.Layer(dir, "wells", "POINT(5 5)"), X.Layer(dir, "roads", "LINESTRING(0 0,10 10)"))), X.Dir());
+        foreach (string name in new[] { "wells", "roads" })
+            Assert.Equal(File.ReadAllText(project + "/" + string.Format(file, name) + ".shp.ini"), File.ReadAllText(dir + "/" + name + ".shp.ini"));
         Assert.True(File.Exists(dir + "/wells.111.bmp"));
         Application.OpenForms["frm_export"]?.Close();
     }

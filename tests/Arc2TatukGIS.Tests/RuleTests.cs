@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Linq;
 using System.Windows.Forms;
 using Arc2TatukGIS;
@@ -65,6 +67,7 @@ public class RuleTests
         Assert.Equal((10.0, 10.0), xy(point(Line, "To", 3)));
         Assert.Equal((1.23, 2.0), xy(point("POINT(1.23456 2)", "", 2)));
         Assert.Equal((1.23456, 2.0), xy(point("POINT(1.23456 2)", "", -1)));
+        Assert.Equal((1.0, 2.0), xy(point("MULTIPOINT((1 2),(3 4))", "", 3)));
         Assert.Null(point("POINT EMPTY", "", 2));
         Assert.Null(point(null, "", 2));
     }
@@ -139,6 +142,28 @@ public class RuleTests
         ini = Edit("manipScaleINI", f_string_files.getLineFile());
         Assert.Contains("MaxScale=1.7E308", ini);
         Assert.Contains("MinScale=0", ini);
+    }
+
+    [Fact]
+    public void Numbers_are_written_with_a_decimal_point_whatever_the_culture()
+    {
+        X.Reset();
+        FeatureLayerClass parcels = X.Layer(X.Dir(), "parcels", X.Square(0, 0));
+        parcels.MaximumScale = 5000;
+        ((ISimpleRenderer)parcels.Renderer).Symbol = new LineFillSymbolClass { Angle = 45, Separation = 2.25 };
+        IApplication app = X.Host("m", parcels);
+        ((IActiveView)((IMxDocument)app.Document).FocusMap).Extent = new EnvelopeClass { XMin = 0.5, XMax = 100, YMax = 50 };
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+        string project;
+        try { project = X.Convert(X.Export(app), X.Dir()); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
+        Assert.Contains("VisibleExtent.XMin=0.5", X.Lines(project + "/m.ttkgp"));
+        string[] ini = X.Lines(project + "/parcels/parcels.shp.ini");
+        Assert.Contains("Area.SymbolRotate=0.785398163397448", ini);
+        Assert.Contains("Area.SymbolGap=4.5", ini);
+        Assert.Contains("MaxScale=0.0002", ini);
+        Application.OpenForms["frm_export"]?.Close();
     }
 
     [Theory]
