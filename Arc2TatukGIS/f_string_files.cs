@@ -7,7 +7,7 @@ namespace Arc2TatukGIS
 {
     /// <summary>
     /// Texts in the current language and the file templates, read from the resources embedded in
-    /// the add-in (the files of src/res, each under its bare file name).
+    /// the add-in (the files of res, each under its bare file name).
     /// </summary>
     public class f_string_files
     {
