@@ -73,9 +73,9 @@ namespace Arc2TatukGIS
                     // export.
                     f_glob.mCounterBmp++;
 
-                    string bitmpPath = f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + "." + f_glob.mCounterBmp.ToString() + ".bmp";
+                    string bitmapPath = f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + "." + f_glob.mCounterBmp.ToString() + ".bmp";
                     System.Drawing.Bitmap bitmapNewMarker = f_functions.getBitmapFromPoint(newSymbol, (int)markerSize, false);
-                    f_functions.saveBmp(bitmapNewMarker, bitmpPath); 
+                    f_functions.saveBmp(bitmapNewMarker, bitmapPath); 
 
                     string iniText = iniMaster;
 
@@ -93,9 +93,9 @@ namespace Arc2TatukGIS
 
                     iniText = iniText.Replace("Legend=Other", "Legend=" + breakLabel);
 
-                    FileInfo mFI = new FileInfo(bitmpPath); 
+                    FileInfo fi = new FileInfo(bitmapPath); 
                     // Only the file name is written, so the bitmap must stay beside the INI file.
-                    iniText = iniText.Replace("Marker.Symbol=", "Marker.Symbol=" + mFI.Name + "?TRUE");
+                    iniText = iniText.Replace("Marker.Symbol=", "Marker.Symbol=" + fi.Name + "?TRUE");
                     if (rotationField != "")
                     {
                         iniText = iniText.Replace("Marker.SymbolRotateEx.Field=", "Marker.SymbolRotateEx.Field=" + rotationField);

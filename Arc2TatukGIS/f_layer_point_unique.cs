@@ -29,29 +29,29 @@ namespace Arc2TatukGIS
                 // ones become "[TatukGIS Layer 1]", "[TatukGIS Layer 2]", and so on.
                 mIniOrder = 0;
                 IFeatureRenderer lFeatureRenderer = f_glob.mGeoFeatureLayer.Renderer;
-                IUniqueValueRenderer lSimpleRenderer = (IUniqueValueRenderer)lFeatureRenderer;
+                IUniqueValueRenderer lUniqueRenderer = (IUniqueValueRenderer)lFeatureRenderer;
 
                 string lField1 = "";
                 string lField2 = "";
                 string lField3 = "";
-                int lFieldCount = lSimpleRenderer.FieldCount;
+                int lFieldCount = lUniqueRenderer.FieldCount;
 
                 // Up to three renderer fields are used, and any unused field stays empty.
-                if (lFieldCount > 0) lField1 = lSimpleRenderer.get_Field(0);
-                if (lFieldCount > 1) lField2 = lSimpleRenderer.get_Field(1);
-                if (lFieldCount > 2) lField3 = lSimpleRenderer.get_Field(2);
+                if (lFieldCount > 0) lField1 = lUniqueRenderer.get_Field(0);
+                if (lFieldCount > 1) lField2 = lUniqueRenderer.get_Field(1);
+                if (lFieldCount > 2) lField3 = lUniqueRenderer.get_Field(2);
 
                 string lFieldRotation = "";
-                if (lSimpleRenderer is IRotationRenderer)
+                if (lUniqueRenderer is IRotationRenderer)
                 {
-                    IRotationRenderer lRotationRenderer = (IRotationRenderer)lSimpleRenderer;
+                    IRotationRenderer lRotationRenderer = (IRotationRenderer)lUniqueRenderer;
                     lFieldRotation = lRotationRenderer.RotationField;
                 }
 
                 f_functions.insertLog(f_string_files.get(21) + " BMP");
 
                 ISymbol lSymbolBackup = null;
-                for (int i = 0; i < lSimpleRenderer.ValueCount; i++)
+                for (int i = 0; i < lUniqueRenderer.ValueCount; i++)
                 {
                     try
                     {
@@ -60,7 +60,7 @@ namespace Arc2TatukGIS
                         // throws leaves no gap in the numbering.
                         if (mIniOrder > 0) lInside = lInside.Replace("[TatukGIS Layer]", "[TatukGIS Layer " + mIniOrder.ToString() + "]");
 
-                        string lValue = lSimpleRenderer.get_Value(i);
+                        string lValue = lUniqueRenderer.get_Value(i);
                         string lValue1 = "";
                         string lValue2 = "";
                         string lValue3 = "";
@@ -74,13 +74,13 @@ namespace Arc2TatukGIS
                         string lWhere = f_functions.getWhere(lField1, lField2, lField3, lValue1, lValue2, lValue3);
                         lInside = lInside.Replace("Query=", "Query=" + lWhere);
 
-                        ISymbol lSymbol = lSimpleRenderer.get_Symbol(lValue);
+                        ISymbol lSymbol = lUniqueRenderer.get_Symbol(lValue);
                         // A value without its own symbol reuses the last non-null symbol. If the
                         // first value has none, the cast below fails and that value is skipped by
                         // the inner catch.
                         if (lSymbol != null) lSymbolBackup = lSymbol;
 
-                        string lLabel = lSimpleRenderer.get_Label(lValue);
+                        string lLabel = lUniqueRenderer.get_Label(lValue);
                         lInside = lInside.Replace("Legend=Other", "Legend=" + lLabel);
 
                         // The symbol is cloned so that enlarging it for the bitmap leaves the

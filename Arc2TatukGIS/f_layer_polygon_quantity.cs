@@ -25,22 +25,22 @@ namespace Arc2TatukGIS
 
                 // The first section uses the query 1=0, which matches no features, so it acts as
                 // an unnumbered base entry. Class sections are numbered from 1.
-                string lo = lPattern;
-                lo = lo.Replace("Query=", "Query=" + "1=0");
-                sw.Write(lo);
+                string lBase = lPattern;
+                lBase = lBase.Replace("Query=", "Query=" + "1=0");
+                sw.Write(lBase);
 
                 mIniOrder = 0;
                 IFeatureRenderer lFeatureRenderer = f_glob.mGeoFeatureLayer.Renderer;
-                IClassBreaksRenderer lSimpleRenderer = (IClassBreaksRenderer)lFeatureRenderer;
-                string lField = lSimpleRenderer.Field;
-                double lMinimum = lSimpleRenderer.MinimumBreak;
+                IClassBreaksRenderer lClassBreaksRenderer = (IClassBreaksRenderer)lFeatureRenderer;
+                string lField = lClassBreaksRenderer.Field;
+                double lMinimum = lClassBreaksRenderer.MinimumBreak;
                 double lMaximum = -1;
 
-                for (int i = 0; i < lSimpleRenderer.BreakCount; i++)
+                for (int i = 0; i < lClassBreaksRenderer.BreakCount; i++)
                 {
-                    lMaximum = lSimpleRenderer.get_Break(i);
-                    string lLabel = lSimpleRenderer.get_Label(i);
-                    ISymbol lSymbol = lSimpleRenderer.get_Symbol(i);
+                    lMaximum = lClassBreaksRenderer.get_Break(i);
+                    string lLabel = lClassBreaksRenderer.get_Label(i);
+                    ISymbol lSymbol = lClassBreaksRenderer.get_Symbol(i);
                     // Each class covers an inclusive range from the previous lower bound up to
                     // this break. The next lower bound comes from getMaxPlus1 applied to this
                     // break.

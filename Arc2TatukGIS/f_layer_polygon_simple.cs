@@ -24,7 +24,7 @@ namespace Arc2TatukGIS
             {
                 string sIni = f_string_files.getPolygonFile();
                 string sFullPath = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                StreamWriter iniA3 = new StreamWriter(sFullPath, false, Encoding.Default);
+                StreamWriter iniWriter = new StreamWriter(sFullPath, false, Encoding.Default);
                 string sNew = sIni;
 
                 sNew = sNew.Replace("Area.ShowLegend=NO", "Area.ShowLegend=YES");
@@ -35,8 +35,8 @@ namespace Arc2TatukGIS
                 ISimpleRenderer pSimpleRenderer = (ISimpleRenderer)pFeatureRenderer;
 
                 updateINI(pSimpleRenderer.Symbol, ref sNew);
-                f_functions.streamWriterWrite(iniA3, sNew);
-                iniA3.Close();
+                f_functions.streamWriterWrite(iniWriter, sNew);
+                iniWriter.Close();
                 f_functions.insertLog(f_string_files.get(21) + " INI " + f_string_files.get(21) + " " + f_glob.mLayerName);
             }
             catch (System.Exception ex) { f_functions.insertLogError("f_layer_polygon_simple:manipINI " + ex.Message); }
@@ -129,13 +129,13 @@ namespace Arc2TatukGIS
                     ILineSymbol pSymbol = pLineFillSymbol.LineSymbol;
                     double dblOffset = pLineFillSymbol.Offset;
                     ILineSymbol pOutLineSymbol = pLineFillSymbol.Outline;
-                    double dblSeperation = pLineFillSymbol.Separation;
+                    double dblSeparation = pLineFillSymbol.Separation;
 
                     sINI = sINI.Replace("Area.SmartSize=15", "Area.SmartSize=15");
                     sINI = sINI.Replace("Area.Symbol=", "Area.Symbol=" + createAndGetFillBmp(pSymbol));
                     // Line fill separation times 2 and line width times 400; e.g. separation 6
                     // gives gap 12, width 1 gives size 400.
-                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (dblSeperation * 2).ToString(CultureInfo.InvariantCulture));
+                    sINI = sINI.Replace("Area.SymbolGap=120", "Area.SymbolGap=" + (dblSeparation * 2).ToString(CultureInfo.InvariantCulture));
                     sINI = sINI.Replace("Area.SymbolSize=120", "Area.SymbolSize=" + (pSymbol.Width * 400).ToString(CultureInfo.InvariantCulture));
                     // Converts degrees to radians; e.g. 90 becomes 1.5707963267949.
                     sINI = sINI.Replace("Area.SymbolRotate=0", "Area.SymbolRotate=" + (dblAngle * Math.PI / 180).ToString(CultureInfo.InvariantCulture));
@@ -149,21 +149,21 @@ namespace Arc2TatukGIS
         /// Saves the marker as a numbered bitmap next to the layer file and returns its name with
         /// the "?TRUE" suffix; returns "" on any error.
         /// </summary>
-        private static string createAndGetFillBmp(IMarkerSymbol sMarkerSymbol1)
+        private static string createAndGetFillBmp(IMarkerSymbol sMarkerSymbol)
         {
             try
             {
-                IClone pCloneOrig = (IClone)sMarkerSymbol1;
+                IClone pCloneOrig = (IClone)sMarkerSymbol;
                 IMarkerSymbol pSymbRef = (IMarkerSymbol)pCloneOrig.Clone();
                 IMarkerSymbol pMarkerSymbol1 = pSymbRef;
                 // The clone is enlarged by the quality factor for rendering; the original size is
                 // still passed as the target size.
                 pMarkerSymbol1.Size = pMarkerSymbol1.Size * System.Convert.ToInt32(f_glob.mQuality);
                 
-                double dblSize = sMarkerSymbol1.Size;
+                double dblSize = sMarkerSymbol.Size;
                 // Normalises the negated angle into 0..360, e.g. 30 becomes 330; the result is not
                 // used further here.
-                double dblAngle = -sMarkerSymbol1.Angle;
+                double dblAngle = -sMarkerSymbol.Angle;
                 if (dblAngle > 360) {dblAngle = dblAngle - 360;}
                 if (dblAngle < 0) { dblAngle = dblAngle + 360; }
 
@@ -180,11 +180,11 @@ namespace Arc2TatukGIS
             catch (System.Exception ex) { f_functions.insertLogError("f_layer_polygon_simple:createAndGetFillBmp "+ex.Message); return "";}
         }
 
-        private static string createAndGetFillBmp(ILineSymbol sLineSymbol1)
+        private static string createAndGetFillBmp(ILineSymbol sLineSymbol)
         {
             try
             {
-                IClone pCloneOrig = (IClone)sLineSymbol1;
+                IClone pCloneOrig = (IClone)sLineSymbol;
                 ILineSymbol pSymbRef = (ILineSymbol)pCloneOrig.Clone();
 
                 f_glob.mCounterBmp++;

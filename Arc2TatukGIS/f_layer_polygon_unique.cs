@@ -119,17 +119,17 @@ namespace Arc2TatukGIS
                 // the unnumbered base section stays first.
                 mIniOrder++;
 
-                string tmp50 = sIniTemplate;
-                tmp50 = tmp50.Replace("[TatukGIS Layer]", "[TatukGIS Layer " + mIniOrder.ToString() + "]");
+                string iniSection = sIniTemplate;
+                iniSection = iniSection.Replace("[TatukGIS Layer]", "[TatukGIS Layer " + mIniOrder.ToString() + "]");
                 
-                tmp50 = tmp50.Replace("Legend=Other", "Legend=" + sLegend);
-                tmp50 = tmp50.Replace("Area.ShowLegend=NO", "Area.ShowLegend=YES");
+                iniSection = iniSection.Replace("Legend=Other", "Legend=" + sLegend);
+                iniSection = iniSection.Replace("Area.ShowLegend=NO", "Area.ShowLegend=YES");
                 
-                tmp50 = tmp50.Replace("Query=", "Query=" + sWhere);
+                iniSection = iniSection.Replace("Query=", "Query=" + sWhere);
               
-                f_layer_polygon_simple.updateINI(sSymbol, ref  tmp50);
+                f_layer_polygon_simple.updateINI(sSymbol, ref  iniSection);
 
-                f_functions.streamWriterWrite(sStreamWriter, tmp50);
+                f_functions.streamWriterWrite(sStreamWriter, iniSection);
             }
             catch (Exception ex)
             {

@@ -21,38 +21,38 @@ namespace Arc2TatukGIS
 
         public static void manipINI()
         {
-            StreamWriter iniA2 = null;
+            StreamWriter iniWriter = null;
             try
             {
                 string sIni = f_string_files.getLineFile();
                 string sFullPath = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                iniA2 = new StreamWriter(sFullPath, false, Encoding.Default);
+                iniWriter = new StreamWriter(sFullPath, false, Encoding.Default);
                 string sNew = sIni;
 
                 //Query
                 sNew = sNew.Replace("Query=", "Query=1=0");
-                iniA2.Write(sNew);
+                iniWriter.Write(sNew);
                 mIniOrder = 0;
 
                 //IFeatureRenderer Common
                 IFeatureRenderer pFeatureRenderer = f_glob.mGeoFeatureLayer.Renderer;
                 // Throws for any other renderer type; the catch below closes the partly written
                 // file and logs.
-                IClassBreaksRenderer fQu = (IClassBreaksRenderer)pFeatureRenderer;
-                string sField = fQu.Field;
+                IClassBreaksRenderer pClassBreaksRenderer = (IClassBreaksRenderer)pFeatureRenderer;
+                string sField = pClassBreaksRenderer.Field;
 
                 //set first query val - greater than all classes min
-                double dblPrev = fQu.MinimumBreak;
+                double dblPrev = pClassBreaksRenderer.MinimumBreak;
                 double dblCurr = -1;
 
                 string sLabel = "";
                 ISymbol pSymbol;
                 string sQuery = "";
-                for (int res = 0; res < fQu.BreakCount; res++)
+                for (int i = 0; i < pClassBreaksRenderer.BreakCount; i++)
                 {
-                    dblCurr = fQu.get_Break(res);
-                    sLabel = fQu.get_Label(res);
-                    pSymbol = fQu.get_Symbol(res);
+                    dblCurr = pClassBreaksRenderer.get_Break(i);
+                    sLabel = pClassBreaksRenderer.get_Label(i);
+                    pSymbol = pClassBreaksRenderer.get_Symbol(i);
                     // Both ends are inclusive; e.g. breaks 10 and 20 with minimum 0 give "F >= 0
                     // and F <= 10", then a lower bound from getMaxPlus1(10).
                     sQuery = sField + " >= " + dblPrev.ToString() + " and " + sField + " <= " + dblCurr.ToString();
@@ -71,16 +71,16 @@ namespace Arc2TatukGIS
                     sNew = sNew.Replace("Line.ShowLegend=NO", "Line.ShowLegend=YES");
                     sNew = sNew.Replace("Query=", "Query=" + sQuery);
                     f_layer_polyline_simple.updateINI((ILineSymbol)pSymbol,ref sNew);
-                    f_functions.streamWriterWrite(iniA2, sNew);
+                    f_functions.streamWriterWrite(iniWriter, sNew);
                     dblPrev = f_functions.getMaxPlus1(dblCurr);
                 }
-                iniA2.Close();
+                iniWriter.Close();
                 f_functions.insertLog(f_string_files.get(21) + " INI " + f_string_files.get(35) + " " + f_glob.mLayerName);
 
             }
             catch (System.Exception ex)
             {
-                if (iniA2 != null) iniA2.Close();
+                if (iniWriter != null) iniWriter.Close();
                 f_functions.insertLogError("f_layer_point_unique:exportLayer2UniquePoint " + f_glob.mLayerName + " " + ex.Message);
 
             }

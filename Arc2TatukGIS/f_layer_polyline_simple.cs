@@ -15,12 +15,12 @@ namespace Arc2TatukGIS
     {
         public static void manipINI()
         {
-            StreamWriter iniA1 = null;
+            StreamWriter iniWriter = null;
             try
             {
                 string sIni = f_string_files.getLineFile();
                 string sFullPath = f_glob.mFolderCurrent + @"\" + f_glob.mLayerName + ".shp.ini";
-                iniA1 = new StreamWriter(sFullPath, false, Encoding.Default);
+                iniWriter = new StreamWriter(sFullPath, false, Encoding.Default);
                 string sNew = sIni;
 
                 sNew = sNew.Replace("Line.ShowLegend=NO", "Line.ShowLegend=YES");
@@ -31,11 +31,11 @@ namespace Arc2TatukGIS
                 ISimpleRenderer pSimpleRenderer = (ISimpleRenderer)f_glob.mGeoFeatureLayer.Renderer;
 
                 updateINI((ILineSymbol)pSimpleRenderer.Symbol, ref sNew);
-                f_functions.streamWriterWrite(iniA1, sNew);
-                iniA1.Close();
+                f_functions.streamWriterWrite(iniWriter, sNew);
+                iniWriter.Close();
                 f_functions.insertLog(f_string_files.get(21) + " INI " + f_string_files.get(21) + " " + f_glob.mLayerName);
             }
-            catch (System.Exception ex) { if (iniA1 != null) iniA1.Close(); f_functions.insertLogError("f_layer_polyline_simple:manipINI " + ex.Message); }
+            catch (System.Exception ex) { if (iniWriter != null) iniWriter.Close(); f_functions.insertLogError("f_layer_polyline_simple:manipINI " + ex.Message); }
         }
 
         /// <summary>

@@ -15,11 +15,11 @@ namespace Arc2TatukGIS
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                string dsver = assembly.FullName;
-                string[] strarr = dsver.Split(',');
-                string[] strv = strarr[1].Substring(strarr[1].IndexOf('=') + 1).Split('.');
-                string s_ver = strv[0] + "." + strv[1] + strv[2];
-                m_lbl_version.Text = "Version 10 (build" + s_ver + " )";
+                string fullName = assembly.FullName;
+                string[] nameParts = fullName.Split(',');
+                string[] versionParts = nameParts[1].Substring(nameParts[1].IndexOf('=') + 1).Split('.');
+                string version = versionParts[0] + "." + versionParts[1] + versionParts[2];
+                m_lbl_version.Text = "Version 10 (build" + version + " )";
             }
             catch { }
         }

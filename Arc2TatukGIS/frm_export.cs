@@ -45,9 +45,9 @@ namespace Arc2TatukGIS
         private System.Windows.Forms.ProgressBar m_pb_layer;
         private System.Windows.Forms.ProgressBar m_pb_layers;
         private System.Windows.Forms.GroupBox groupBox4;
-        private System.Windows.Forms.RadioButton m_rad3;
-        private System.Windows.Forms.RadioButton m_rad2;
-        private System.Windows.Forms.RadioButton m_rad1;
+        private System.Windows.Forms.RadioButton m_rad_view_extent;
+        private System.Windows.Forms.RadioButton m_rad_selected_polygon;
+        private System.Windows.Forms.RadioButton m_rad_whole_layer;
         private System.Windows.Forms.Label m_lbl_tichum;
         private System.Windows.Forms.Label m_lbl_progress;
         private System.Windows.Forms.CheckedListBox m_lst_layers;
@@ -162,9 +162,9 @@ namespace Arc2TatukGIS
                 m_btn_exit.Text = f_string_files.get(11);
                 m_lbl_pb_layers.Text = f_string_files.get(37);
                 m_lbl_pb_layer.Text = f_string_files.get(38);
-                m_rad1.Text = f_string_files.get(41);
-                m_rad2.Text = f_string_files.get(42);
-                m_rad3.Text = f_string_files.get(43);
+                m_rad_whole_layer.Text = f_string_files.get(41);
+                m_rad_selected_polygon.Text = f_string_files.get(42);
+                m_rad_view_extent.Text = f_string_files.get(43);
                 m_lbl_tichum.Text = f_string_files.get(44);
                 m_rad_sub_folders.Text= f_string_files.get(51);
                 m_rad_one_folder.Text = f_string_files.get(52);
@@ -351,12 +351,12 @@ namespace Arc2TatukGIS
 		/// Checked as soon as the option is clicked. With no polygon selected it falls back to the
 		/// whole layer; otherwise the polygon is flashed so the user sees the clip area.
 		/// </summary>
-		private void m_rad2_MouseUp (object sender, System.Windows.Forms.MouseEventArgs e)
+		private void m_rad_selected_polygon_MouseUp (object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			try
 			{
                 IGeometry AoGeometry = f_functions.getPolygonFromSelected();
-                if (AoGeometry == null) m_rad1.Checked = true;
+                if (AoGeometry == null) m_rad_whole_layer.Checked = true;
 				else f_functions.flashPolygon(AoGeometry);
 			}
 			catch
@@ -382,18 +382,18 @@ namespace Arc2TatukGIS
                 m_btn_convert.Enabled = false;
 
                 // f_glob.mTichum is the clip geometry that exportLayer2SHP passes to the feature
-                // cursor. It is null for the whole layer, the selected polygon for m_rad2, or the
-                // current view extent for m_rad3.
-                if (m_rad1.Checked) f_glob.mTichum = null;
-                if (m_rad2.Checked) f_glob.mTichum = f_functions.getPolygonFromSelected();
-                if (m_rad3.Checked) f_glob.mTichum = f_glob.mDoc.ActiveView.Extent;
+                // cursor. It is null for the whole layer, the selected polygon, or the current view
+                // extent.
+                if (m_rad_whole_layer.Checked) f_glob.mTichum = null;
+                if (m_rad_selected_polygon.Checked) f_glob.mTichum = f_functions.getPolygonFromSelected();
+                if (m_rad_view_extent.Checked) f_glob.mTichum = f_glob.mDoc.ActiveView.Extent;
 
                 if (m_rad_sub_folders.Checked) f_glob.mSubFolders = "1"; 
                 if (m_rad_one_folder.Checked) f_glob.mSubFolders = "0"; 
 
                 // getPolygonFromSelected can return null when nothing suitable is selected. The
                 // export is then refused rather than silently exporting whole layers.
-                if (m_rad2.Checked && f_glob.mTichum == null)
+                if (m_rad_selected_polygon.Checked && f_glob.mTichum == null)
                 {
                     MsgBox.ShowOkError(f_string_files.get(50));
                     m_btn_convert.Enabled = true;
@@ -402,8 +402,8 @@ namespace Arc2TatukGIS
 
 
                 // The log is deleted so that the file opened at the end holds only this run.
-                FileInfo fi_arcmap_tatukgpr_file = new FileInfo(Application.LocalUserAppDataPath + @"\export.log");
-                if (fi_arcmap_tatukgpr_file.Exists) fi_arcmap_tatukgpr_file.Delete();
+                FileInfo fi_log = new FileInfo(Application.LocalUserAppDataPath + @"\export.log");
+                if (fi_log.Exists) fi_log.Delete();
 
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -806,7 +806,7 @@ namespace Arc2TatukGIS
 
                 // A buffered insert cursor holds features in memory until Flush, which is why it
                 // is flushed regularly and again after the loop.
-                IFeatureCursor most_fci = featureClass.Insert(true);
+                IFeatureCursor insertCursor = featureClass.Insert(true);
 
                 f_functions.insertLog(f_string_files.get(21) + " Feature");
 
@@ -825,7 +825,7 @@ namespace Arc2TatukGIS
                     {
                         m_pb_layer.Value = counter;
                         Application.DoEvents();
-                        most_fci.Flush();
+                        insertCursor.Flush();
                     }
 
                     IFeatureBuffer newFBuf = featureClass.CreateFeatureBuffer();
@@ -840,14 +840,14 @@ namespace Arc2TatukGIS
                     if (AoPoint != null)
                     {
                         f_functions.copyFeatureToFeature(AoFeature, (IFeature)newFBuf);
-                        most_fci.InsertFeature(newFBuf);
+                        insertCursor.InsertFeature(newFBuf);
                     }
 
                     AoFeature = featureCursor.NextFeature();
                 }
 
                 // Writes the features still buffered since the last periodic flush.
-                most_fci.Flush();
+                insertCursor.Flush();
 
                 f_functions.insertLog(f_string_files.get(21) + " Shape File " + f_string_files.get(21) + " " + f_glob.mLayerName);                
 
@@ -1118,9 +1118,9 @@ namespace Arc2TatukGIS
             this.m_pb_layer = new System.Windows.Forms.ProgressBar();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
             this.m_lbl_tichum = new System.Windows.Forms.Label();
-            this.m_rad3 = new System.Windows.Forms.RadioButton();
-            this.m_rad2 = new System.Windows.Forms.RadioButton();
-            this.m_rad1 = new System.Windows.Forms.RadioButton();
+            this.m_rad_view_extent = new System.Windows.Forms.RadioButton();
+            this.m_rad_selected_polygon = new System.Windows.Forms.RadioButton();
+            this.m_rad_whole_layer = new System.Windows.Forms.RadioButton();
             this.groupBox1.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.groupBox3.SuspendLayout();
@@ -1396,9 +1396,9 @@ namespace Arc2TatukGIS
             // groupBox4
             // 
             this.groupBox4.Controls.Add(this.m_lbl_tichum);
-            this.groupBox4.Controls.Add(this.m_rad3);
-            this.groupBox4.Controls.Add(this.m_rad2);
-            this.groupBox4.Controls.Add(this.m_rad1);
+            this.groupBox4.Controls.Add(this.m_rad_view_extent);
+            this.groupBox4.Controls.Add(this.m_rad_selected_polygon);
+            this.groupBox4.Controls.Add(this.m_rad_whole_layer);
             this.groupBox4.Location = new System.Drawing.Point(10, 209);
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.Size = new System.Drawing.Size(235, 89);
@@ -1414,41 +1414,41 @@ namespace Arc2TatukGIS
             this.m_lbl_tichum.TabIndex = 45;
             this.m_lbl_tichum.Text = "תיחום";
             // 
-            // m_rad3
+            // m_rad_view_extent
             // 
-            this.m_rad3.AutoSize = true;
-            this.m_rad3.Location = new System.Drawing.Point(15, 65);
-            this.m_rad3.Name = "m_rad3";
-            this.m_rad3.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.m_rad3.Size = new System.Drawing.Size(120, 17);
-            this.m_rad3.TabIndex = 2;
-            this.m_rad3.Text = "על פי תיחום נוכחי";
-            this.m_rad3.UseVisualStyleBackColor = true;
+            this.m_rad_view_extent.AutoSize = true;
+            this.m_rad_view_extent.Location = new System.Drawing.Point(15, 65);
+            this.m_rad_view_extent.Name = "m_rad_view_extent";
+            this.m_rad_view_extent.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.m_rad_view_extent.Size = new System.Drawing.Size(120, 17);
+            this.m_rad_view_extent.TabIndex = 2;
+            this.m_rad_view_extent.Text = "על פי תיחום נוכחי";
+            this.m_rad_view_extent.UseVisualStyleBackColor = true;
             // 
-            // m_rad2
+            // m_rad_selected_polygon
             // 
-            this.m_rad2.AutoSize = true;
-            this.m_rad2.Location = new System.Drawing.Point(15, 45);
-            this.m_rad2.Name = "m_rad2";
-            this.m_rad2.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.m_rad2.Size = new System.Drawing.Size(125, 17);
-            this.m_rad2.TabIndex = 1;
-            this.m_rad2.Text = "על פי פוליגון נבחר";
-            this.m_rad2.UseVisualStyleBackColor = true;
-            this.m_rad2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.m_rad2_MouseUp);
+            this.m_rad_selected_polygon.AutoSize = true;
+            this.m_rad_selected_polygon.Location = new System.Drawing.Point(15, 45);
+            this.m_rad_selected_polygon.Name = "m_rad_selected_polygon";
+            this.m_rad_selected_polygon.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.m_rad_selected_polygon.Size = new System.Drawing.Size(125, 17);
+            this.m_rad_selected_polygon.TabIndex = 1;
+            this.m_rad_selected_polygon.Text = "על פי פוליגון נבחר";
+            this.m_rad_selected_polygon.UseVisualStyleBackColor = true;
+            this.m_rad_selected_polygon.MouseUp += new System.Windows.Forms.MouseEventHandler(this.m_rad_selected_polygon_MouseUp);
             // 
-            // m_rad1
+            // m_rad_whole_layer
             // 
-            this.m_rad1.AutoSize = true;
-            this.m_rad1.Checked = true;
-            this.m_rad1.Location = new System.Drawing.Point(15, 25);
-            this.m_rad1.Name = "m_rad1";
-            this.m_rad1.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.m_rad1.Size = new System.Drawing.Size(79, 17);
-            this.m_rad1.TabIndex = 0;
-            this.m_rad1.TabStop = true;
-            this.m_rad1.Text = "כל השכבה";
-            this.m_rad1.UseVisualStyleBackColor = true;
+            this.m_rad_whole_layer.AutoSize = true;
+            this.m_rad_whole_layer.Checked = true;
+            this.m_rad_whole_layer.Location = new System.Drawing.Point(15, 25);
+            this.m_rad_whole_layer.Name = "m_rad_whole_layer";
+            this.m_rad_whole_layer.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.m_rad_whole_layer.Size = new System.Drawing.Size(79, 17);
+            this.m_rad_whole_layer.TabIndex = 0;
+            this.m_rad_whole_layer.TabStop = true;
+            this.m_rad_whole_layer.Text = "כל השכבה";
+            this.m_rad_whole_layer.UseVisualStyleBackColor = true;
             // 
             // frm_export
             // 

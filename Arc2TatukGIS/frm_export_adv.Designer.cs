@@ -141,7 +141,7 @@ namespace Arc2TatukGIS
 			this.Text = "הגדרות מתקדמות";
 			this.TopMost = true;
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frm_export_adv_FormClosed);
-			this.Load += new System.EventHandler(this.frm_export_Load);
+			this.Load += new System.EventHandler(this.frm_export_adv_Load);
 			((System.ComponentModel.ISupportInitialize)(this.m_num_quality)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();

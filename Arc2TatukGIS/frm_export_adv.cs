@@ -33,7 +33,7 @@ namespace Arc2TatukGIS
 			}
 		}
 
-		private void frm_export_Load(object sender, EventArgs e)
+		private void frm_export_adv_Load(object sender, EventArgs e)
 		{
 			try
 			{

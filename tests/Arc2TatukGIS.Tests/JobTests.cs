@@ -214,9 +214,9 @@ public class JobTests
         FeatureLayerClass wells = X.Layer(dir, "wells", "POINT(5 5)", "POINT(25 5)", "POINT(45 5)");
         parcels.SelectFeatures(new QueryFilterClass { WhereClause = "NAME = 'B'" }, esriSelectionResultEnum.esriSelectionResultNew, false);
         frm_export form = X.Export(X.Host("m", wells, parcels));
-        RadioButton byPolygon = X.Get<RadioButton>(form, "m_rad2");
+        RadioButton byPolygon = X.Get<RadioButton>(form, "m_rad_selected_polygon");
         byPolygon.Checked = true;
-        X.Call(form, "m_rad2_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        X.Call(form, "m_rad_selected_polygon_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
         Assert.True(byPolygon.Checked);
 
         string project = X.Convert(form, X.Dir());
@@ -288,7 +288,7 @@ public class JobTests
         parcels.DefinitionExpression = "POP <> 20";
         IApplication app = X.Host("m", parcels);
         frm_export form = X.Export(app);
-        X.Get<RadioButton>(form, "m_rad3").Checked = true;
+        X.Get<RadioButton>(form, "m_rad_view_extent").Checked = true;
         string project = X.Convert(form, X.Dir(), MouseButtons.Right);
 
         IFeatureClass copy = X.Open(project + "/parcels", "parcels");

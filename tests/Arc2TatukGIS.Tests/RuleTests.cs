@@ -280,14 +280,14 @@ public class RuleTests
     {
         X.Reset();
         frm_export form = X.Export(X.Host("m", X.Layer(X.Dir(), "parcels", X.Square(0, 0))));
-        RadioButton byPolygon = X.Get<RadioButton>(form, "m_rad2");
+        RadioButton byPolygon = X.Get<RadioButton>(form, "m_rad_selected_polygon");
         byPolygon.Checked = true;
         string outDir = X.Dir();
         X.Convert(form, outDir, box: "No polygon is selected");
         Assert.Empty(Directory.GetFileSystemEntries(outDir));
 
-        X.Call(form, "m_rad2_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-        Assert.True(X.Get<RadioButton>(form, "m_rad1").Checked);
+        X.Call(form, "m_rad_selected_polygon_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        Assert.True(X.Get<RadioButton>(form, "m_rad_whole_layer").Checked);
         form.Close();
     }
 }
