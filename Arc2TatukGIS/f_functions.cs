@@ -420,8 +420,7 @@ namespace Arc2TatukGIS
                 Rectangle rect = new Rectangle(cropX, cropY, cropWidth, cropHeight);
                 // Clone throws if the rectangle extends outside the bitmap; in that case null is
                 // returned.
-                Bitmap cropped = bitmap.Clone(rect, bitmap.PixelFormat);
-                return cropped;
+                return bitmap.Clone(rect, bitmap.PixelFormat);
             }
             catch
             {
@@ -701,8 +700,6 @@ namespace Arc2TatukGIS
                 sLine = sLine.Replace("Wrong Case", f_string_files.get(23));
                 sLine = sLine.Replace("Started", f_string_files.get(24));
 
-                string t = convertDateTimeToString(DateTime.Now, "time");
-                string text = t + " " + sLine;
                 // The log is appended to export.log in the per-user application data folder,
                 // opened and closed on every call.
                 using (StreamWriter sw = new StreamWriter((Application.LocalUserAppDataPath) + "\\export.log", true))
@@ -1141,8 +1138,7 @@ namespace Arc2TatukGIS
                         // 1 but not "01". An unmatched code gives "".
                         if (val.ToString() == sCode.ToString())
                         {
-                            string n = vo.get_Name(i);
-                            return n;
+                            return vo.get_Name(i);
                         }
                     }
                 }
@@ -1170,8 +1166,7 @@ namespace Arc2TatukGIS
                         string n = vo.get_Name(i);
                         if (sName == n)
                         {
-                            object val = vo.get_Value(i);
-                            return val;
+                            return vo.get_Value(i);
                         }
                     }
                 }

@@ -94,11 +94,6 @@ namespace Arc2TatukGIS
                             IMultiLayerMarkerSymbol lMultiOrg = (IMultiLayerMarkerSymbol)lSymbolBackup;
                             IMultiLayerMarkerSymbol lMultiClone = (IMultiLayerMarkerSymbol)lSymbolClone;
 
-                            if (lMultiOrg is ICharacterMarkerSymbol)
-                            {
-                                ICharacterMarkerSymbol lCharacter = (ICharacterMarkerSymbol)lMultiOrg;
-                            }
-
                             // Only the clone is scaled by the quality factor (1–10), while the INI
                             // size comes from the original. For example, size 8 at quality 5
                             // renders at 40, and the INI gets mMul_MarkerSize × 8.

@@ -125,10 +125,7 @@ namespace Arc2TatukGIS
                 {
                     ILineFillSymbol pLineFillSymbol = (ILineFillSymbol)pFillSymbol;
                     double dblAngle = pLineFillSymbol.Angle;
-                    IColor pBgColor = pLineFillSymbol.Color;
                     ILineSymbol pSymbol = pLineFillSymbol.LineSymbol;
-                    double dblOffset = pLineFillSymbol.Offset;
-                    ILineSymbol pOutLineSymbol = pLineFillSymbol.Outline;
                     double dblSeparation = pLineFillSymbol.Separation;
 
                     sINI = sINI.Replace("Area.SmartSize=15", "Area.SmartSize=15");
@@ -155,17 +152,11 @@ namespace Arc2TatukGIS
             {
                 IClone pCloneOrig = (IClone)sMarkerSymbol;
                 IMarkerSymbol pSymbRef = (IMarkerSymbol)pCloneOrig.Clone();
-                IMarkerSymbol pMarkerSymbol1 = pSymbRef;
                 // The clone is enlarged by the quality factor for rendering; the original size is
                 // still passed as the target size.
-                pMarkerSymbol1.Size = pMarkerSymbol1.Size * System.Convert.ToInt32(f_glob.mQuality);
+                pSymbRef.Size = pSymbRef.Size * System.Convert.ToInt32(f_glob.mQuality);
                 
                 double dblSize = sMarkerSymbol.Size;
-                // Normalises the negated angle into 0..360, e.g. 30 becomes 330; the result is not
-                // used further here.
-                double dblAngle = -sMarkerSymbol.Angle;
-                if (dblAngle > 360) {dblAngle = dblAngle - 360;}
-                if (dblAngle < 0) { dblAngle = dblAngle + 360; }
 
                             
                 // Global counter keeps bitmap names unique across all layers in the export, e.g.
@@ -173,7 +164,7 @@ namespace Arc2TatukGIS
                 f_glob.mCounterBmp++;
 
                 FileInfo fi =  new FileInfo(f_glob.mFolderCurrent + "\\" + f_glob.mLayerName + "." + f_glob.mCounterBmp.ToString() + ".bmp");
-                Bitmap b = f_functions.getBitmapFromPoint((ISymbol)pMarkerSymbol1, dblSize, true);
+                Bitmap b = f_functions.getBitmapFromPoint((ISymbol)pSymbRef, dblSize, true);
                 f_functions.saveBmp(b, fi.FullName);
                 return fi.Name+"?TRUE";
             }

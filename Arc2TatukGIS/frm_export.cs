@@ -534,8 +534,7 @@ namespace Arc2TatukGIS
 				{
 				    counter ++;
 
-				    object itemChecked = Items[i];
-				    string sDataLayerName = itemChecked.ToString();
+				    string sDataLayerName = Items[i].ToString();
 
 				    // The layer is looked up again by its display name. Two map layers with the
 				    // same name resolve to the same layer here.
@@ -626,8 +625,7 @@ namespace Arc2TatukGIS
 
                 for (int i = (Items.Count - 1); i >= 0; i--)
                 {
-                    object itemChecked = Items[i];
-                    string sDataLayerName = itemChecked.ToString();
+                    string sDataLayerName = Items[i].ToString();
 
                     ILayer layer = f_functions.getLayerFromMap(sDataLayerName, false);
 
@@ -953,7 +951,7 @@ namespace Arc2TatukGIS
                 
                 for (int i = 0; i < Files.Length; i++)
                 {
-                    fi = (FileInfo)Files[i];
+                    fi = Files[i];
                     if (fi.Name == f_glob.mLayerName + ".shp") fi.Delete();
                     if (fi.Name == f_glob.mLayerName + ".dbf") fi.Delete();
                     if (fi.Name == f_glob.mLayerName + ".shx") fi.Delete();
@@ -1003,8 +1001,7 @@ namespace Arc2TatukGIS
 
                 for (int i = 0; i < Items.Count; i++)
                 {
-                    object itemChecked = Items[i];
-                    string sDataLayerName = itemChecked.ToString();
+                    string sDataLayerName = Items[i].ToString();
 
                     ILayer layer = f_functions.getLayerFromMap(sDataLayerName, false);
 
@@ -1028,7 +1025,7 @@ namespace Arc2TatukGIS
                             FileInfo[] Files = di.GetFiles("*.bmp");
                             for (int j = 0; j < Files.Length; j++)
                             {
-                                fi = (FileInfo)Files[j];
+                                fi = Files[j];
                                 fi.CopyTo(dir_orig + "\\" + fi.Name, true);
                                 f_functions.insertLog("Copy " + fi.FullName + " To " + dir_orig + "\\" + fi.Name);
                             }
@@ -1038,7 +1035,7 @@ namespace Arc2TatukGIS
                             Files = di.GetFiles(layer_vector.Name + ".shp.ini");
                             for (int j = 0; j < Files.Length; j++)
                             {
-                                fi = (FileInfo)Files[j];
+                                fi = Files[j];
                                 fi.CopyTo(dir_orig + "\\" + dataset.Name + ".shp.ini", true);
                                 f_functions.insertLog("Copy " + fi.FullName + " To " + dir_orig + "\\" + dataset.Name + ".shp.ini");
                             }

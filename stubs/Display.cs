@@ -76,14 +76,7 @@ namespace ESRI.ArcGIS.Display
     public interface IMarkerSymbol
     {
         double Size { get; set; }
-        double Angle { get; set; }
         IColor Color { get; set; }
-    }
-
-    public interface ICharacterMarkerSymbol : IMarkerSymbol
-    {
-        int CharacterIndex { get; set; }
-        stdole.IFontDisp Font { get; set; }
     }
 
     public interface IMultiLayerMarkerSymbol : IMarkerSymbol
@@ -136,7 +129,6 @@ namespace ESRI.ArcGIS.Display
     {
         double Angle { get; set; }
         ILineSymbol LineSymbol { get; set; }
-        double Offset { get; set; }
         double Separation { get; set; }
     }
 
@@ -201,7 +193,6 @@ namespace ESRI.ArcGIS.Display
     public abstract class MarkerSymbolBase : SymbolBase, IMarkerSymbol
     {
         public virtual double Size { get; set; } = 8;
-        public double Angle { get; set; }
     }
 
     public class SimpleMarkerSymbolClass : MarkerSymbolBase
@@ -211,20 +202,6 @@ namespace ESRI.ArcGIS.Display
             float s = (float)Size;
             foreach (PointF p in Pixels(geometry))
                 using (Brush brush = new SolidBrush(RgbColorClass.ToColor(Color))) g.FillEllipse(brush, p.X - s / 2, p.Y - s / 2, s, s);
-        }
-    }
-
-    public class CharacterMarkerSymbolClass : MarkerSymbolBase, ICharacterMarkerSymbol
-    {
-        public int CharacterIndex { get; set; } = 65;
-        public stdole.IFontDisp Font { get; set; } = new FontClass();
-
-        internal override void DrawOn(Graphics g, IGeometry geometry)
-        {
-            using (Font font = new Font(Font.Name, (float)Math.Max(Size, 1), GraphicsUnit.Pixel))
-            using (Brush brush = new SolidBrush(RgbColorClass.ToColor(Color)))
-            using (StringFormat centred = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-                foreach (PointF p in Pixels(geometry)) g.DrawString(((char)CharacterIndex).ToString(), font, brush, p, centred);
         }
     }
 
@@ -323,7 +300,6 @@ namespace ESRI.ArcGIS.Display
     {
         public double Angle { get; set; }
         public ILineSymbol LineSymbol { get; set; } = new SimpleLineSymbolClass();
-        public double Offset { get; set; }
         public double Separation { get; set; }
 
         internal override void CopyParts()
