@@ -26,7 +26,7 @@ using Xunit;
 /// <summary>
 /// What the host does for the add-in (as example/ArcMapHost does), and reflection on the add-in's private parts.
 /// </summary>
-static class X
+static class Fixture
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     public static readonly Assembly AddIn = typeof(m_toolbar).Assembly;
@@ -34,7 +34,7 @@ static class X
     static readonly string Root = Path.Combine(Path.GetTempPath(), "a2t-tests");
     static readonly Form Window = new Form();
 
-    static X() { if (Directory.Exists(Root)) Directory.Delete(Root, true); }
+    static Fixture() { if (Directory.Exists(Root)) Directory.Delete(Root, true); }
 
     /// <summary>Calls a method, private or not, of an object, or a static one of a Type; ref arguments come back in args.</summary>
     public static object Call(object on, string name, params object[] args)
